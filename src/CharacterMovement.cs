@@ -1,0 +1,82 @@
+using UnityEngine;
+
+/*
+ * The settings and the current velocity of a character's movement
+ */
+[System.Serializable]
+public class CharacterMovementMotion
+{
+		public float walkSpeed = 3.5f; // speed at full input
+		public float sprintSpeed = 6f; // speed at full input while sprinting
+		public float sprintStaminaCost = 40f; // stamina spent each second of sprinting
+		public float jumpSpeed = 6f; // upward speed a jump starts with
+		public float gravity = 20f; // downward acceleration while in the air
+
+		[System.NonSerialized]
+		public Vector3 velocity; // the current velocity
+}
+
+/*
+ * CharacterMovement moves a player through its CharacterController from the input PlayerInput gives it
+ * Tasks:
+ * 		Walks in the input direction, and sprints faster while sprint is held and the stamina allows it,
+ * 		spending stamina as it sprints
+ * 		Jumps when grounded and falls under gravity
+ * 		Takes no input while canControl is false
+ * 		Plays the movement, jump and fall animations
+ */
+public class CharacterMovement : MonoBehaviour
+{
+		public bool canControl = true;
+		public CharacterMovementMotion movement = new CharacterMovementMotion ();
+
+		[System.NonSerialized]
+		public Vector3 inputMoveDirection;
+		[System.NonSerialized]
+		public bool inputJump;
+		[System.NonSerialized]
+		public bool inputSprint;
+
+		private CharacterController controller;
+		private PlayerStamina stamina;
+		private PlayerAnimation playerAnimation;
+
+		void Start ()
+		{
+				controller = GetComponent<CharacterController> ();
+				stamina = GetComponent<PlayerStamina> ();
+				playerAnimation = GetComponent<PlayerAnimation> ();
+		}
+
+		/*
+		 * Tasks:
+		 * 		Works out the ground velocity from the input and the sprint state
+		 * 		Starts a jump or keeps the character on the ground, or lets gravity pull it down
+		 * 		Moves the controller by the velocity
+		 */
+		void Update ()
+		{
+				Vector3 direction = canControl ? inputMoveDirection : Vector3.zero;
+				bool sprinting = canControl && inputSprint && direction != Vector3.zero && stamina.CanSprint ();
+				if (sprinting) {
+						stamina.ChangeStamina (-movement.sprintStaminaCost * Time.deltaTime);
+				}
+				Vector3 velocity = direction * (sprinting ? movement.sprintSpeed : movement.walkSpeed);
+
+				if (controller.isGrounded) {
+						if (canControl && inputJump) {
+								velocity.y = movement.jumpSpeed;
+								playerAnimation.setJumpAnimation (velocity);
+						} else {
+								playerAnimation.setMovementAnimation (velocity, sprinting);
+						}
+				} else {
+						velocity.y = movement.velocity.y;
+						playerAnimation.setFallAnimation ();
+				}
+				velocity.y -= movement.gravity * Time.deltaTime;
+
+				movement.velocity = velocity;
+				controller.Move (velocity * Time.deltaTime);
+		}
+}
