@@ -363,7 +363,7 @@ namespace UnityEngine
 		{
 			for (Type t = from.GetType (); t != typeof(MonoBehaviour) && t != typeof(object); t = t.BaseType) {
 				foreach (FieldInfo f in t.GetFields (BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly)) {
-					if (!f.IsInitOnly && !f.IsNotSerialized && Copyable (f.FieldType)) {
+					if (!f.IsInitOnly && !f.IsDefined (typeof(NonSerializedAttribute)) && Copyable (f.FieldType)) {
 						f.SetValue (to, remap (f.GetValue (from)));
 					}
 				}
@@ -375,7 +375,7 @@ namespace UnityEngine
 			if (t.IsArray) {
 				return Copyable (t.GetElementType ());
 			}
-			return t.IsValueType || t == typeof(string) || typeof(Object).IsAssignableFrom (t) || t.IsSerializable;
+			return t.IsValueType || t == typeof(string) || typeof(Object).IsAssignableFrom (t) || t.IsDefined (typeof(SerializableAttribute));
 		}
 
 		static object Remap (object v, Dictionary<Object, Object> map, Func<object, object> remap)

@@ -211,7 +211,7 @@ namespace UnityEngine
 		static float Wrap (float degrees)
 		{
 			degrees %= 360;
-			return degrees < 0 ? degrees + 360 : degrees;
+			return degrees < 0 ? degrees + 360 : degrees + 0f;
 		}
 
 		public static Quaternion operator * (Quaternion a, Quaternion b)

@@ -96,12 +96,19 @@ namespace UnityEngine
 
 		public T GetComponent<T> () where T : class
 		{
+			T[] all = GetComponents<T> ();
+			return all.Length > 0 ? all [0] : null;
+		}
+
+		public T[] GetComponents<T> () where T : class
+		{
+			List<T> found = new List<T> ();
 			foreach (Component c in components) {
 				if (c is T t) {
-					return t;
+					found.Add (t);
 				}
 			}
-			return null;
+			return found.ToArray ();
 		}
 
 		public T GetComponentInChildren<T> () where T : class
