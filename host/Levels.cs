@@ -103,7 +103,7 @@ public static class Levels
 		spawn.cooldown = 5;
 		spawn.obj = crate;
 
-		GameObject door = Obj ("Door", null, -5, 1.5f, 6);
+		GameObject door = Obj ("Door", null, -5, 1.5f, 3);
 		Box (door, 2, 3, 0.3f);
 		Paint (door, Color.white);
 		DoorInteraction hinge = door.AddComponent<DoorInteraction> ();
