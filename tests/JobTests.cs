@@ -91,6 +91,9 @@ public class JobTests
 			Transform rig = Rig (players [i]);
 			Assert.Equal (players [i].transform.Find ("CameraPosition").position, rig.position);
 			Assert.True (rig.position.z < players [i].transform.position.z);
+			PlayerAim aim = players [i].GetComponent<PlayerAim> ();
+			Assert.True (i > 0 || aim.HasTarget ());
+			Assert.True (!aim.HasTarget () || Math.Abs (Vector3.Distance (rig.position, aim.GetTargetPoint ()) - aim.GetDistance ()) < 0.01f);
 			Rect view = rig.Find ("Main Camera").GetComponent<Camera> ().rect;
 			Assert.Equal (views [count - 1] [i], view);
 			HudBar health = rig.GetComponent<HudManager> ().health;
@@ -176,6 +179,7 @@ public class JobTests
 		Transform rig = Rig (player);
 		Assert.True (aim.HasTarget ());
 		Assert.Equal (0, Vector3.Angle (aim.GetTargetPoint () - rig.position, rig.forward), 1);
+		Assert.Equal (position.position, rig.position);
 		Assert.Equal (4, Vector3.Distance (target.position, position.position), 1);
 		player.transform.rotation = Quaternion.identity;
 		Game.Set ("Vertical1", -1);
@@ -380,6 +384,8 @@ public class JobTests
 		Game.Load ("gridWorldScene");
 		Assert.True (Game.Until (() => Game.Find ("Drop Pod") == null, 200));
 		Assert.Equal (2, Engine.Live ().Count (g => g.name == "Trooper(Clone)"));
+		Game.Frames (200);
+		Assert.Null (Game.Find ("Dropship(Clone)"));
 		Game.Get<EnemyCommand> ("EnemyCommand").Alert ();
 		Assert.True (Game.Until (() => Game.Find ("Dropship(Clone)") != null, 200));
 		GameObject ship = Game.Find ("Dropship(Clone)");
