@@ -19,6 +19,8 @@ public static class Program
 	public static void Run (TextReader input)
 	{
 		Engine.Reset (1);
+		Screen.width = 1024;
+		Screen.height = 768;
 		Levels.Register ();
 		Application.LoadLevel ("MainMenu");
 		string reported = null;

@@ -33,6 +33,14 @@ static class Game
 		Engine.SetInput (input, value);
 	}
 
+	// Holds a button down for one frame.
+	public static void Press (string button)
+	{
+		Set (button, 1);
+		Frames (1);
+		Set (button, 0);
+	}
+
 	public static GameObject Find (string name)
 	{
 		return GameObject.Find (name);

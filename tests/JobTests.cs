@@ -196,25 +196,19 @@ public class JobTests
 		Assert.Equal ("hand_L", weapons [0].transform.parent.name);
 		Assert.Equal ("hand_R", weapons [4].transform.parent.name);
 		Game.Frames (30);
-		Game.Set ("Fire11", 1);
-		Game.Frames (1);
-		Game.Set ("Fire11", 0);
+		Game.Press ("Fire11");
 		Assert.Single (Engine.Live (), g => g.name == "Bullet(Clone)");
 		Game.Frames (10);
 		Assert.Equal (3, Engine.Live ().Count (g => g.name == "Bullet(Clone)"));
 
 		for (int i = 1; i <= 4; i++) {
-			Game.Set ("NextWeapon1", 1);
-			Game.Frames (1);
-			Game.Set ("NextWeapon1", 0);
+			Game.Press ("NextWeapon1");
 			Game.Frames (10);
 			Assert.Equal (i, player.GetComponent<FireProjectile> ().selectedWeapon);
 		}
 		Assert.Null (Game.Find ("Rifle Model"));
 		Game.Frames (30);
-		Game.Set ("Fire11", 1);
-		Game.Frames (1);
-		Game.Set ("Fire11", 0);
+		Game.Press ("Fire11");
 		Assert.True (player.transform.Find ("PlayerCharacter2").GetComponent<Animation> ().IsPlaying ("attackForwards"));
 		Assert.True (weapons [4].GetComponent<TrailRenderer> ().enabled);
 		GameObject crate = Engine.Live ().First (g => g.name == "Crate");
@@ -231,9 +225,7 @@ public class JobTests
 		GameObject crate = Engine.Live ().First (g => g.name == "Crate");
 		player.transform.position = new Vector3 (6, 1.2f, 0);
 		Game.Frames (30);
-		Game.Set ("Fire11", 1);
-		Game.Frames (1);
-		Game.Set ("Fire11", 0);
+		Game.Press ("Fire11");
 		Game.Frames (20);
 		Assert.False (crate);
 		Assert.True (Game.Get<Rigidbody> ("Crate Wreck(Clone)").velocity.z > 0);
@@ -241,13 +233,9 @@ public class JobTests
 		PlayerWeapon[] weapons = player.GetComponentInChildren<WeaponLoader> ().getWeaponObjects ();
 		crate = Game.Find ("Crate");
 		player.transform.position = new Vector3 (8, 1.2f, 0);
-		Game.Set ("NextWeapon1", 1);
-		Game.Frames (1);
-		Game.Set ("NextWeapon1", 0);
+		Game.Press ("NextWeapon1");
 		Game.Frames (30);
-		Game.Set ("Fire11", 1);
-		Game.Frames (1);
-		Game.Set ("Fire11", 0);
+		Game.Press ("Fire11");
 		Game.Frames (10);
 		LineRenderer line = Engine.Live ().First (g => g.name == "Beam(Clone)").GetComponent<LineRenderer> ();
 		Assert.Equal (crate.transform.position.z - 0.75f, line.points [1].z, 0.15f);

@@ -7,13 +7,6 @@ using Xunit;
 // The rules, branches and error paths that the jobs rest on.
 public class RuleTests
 {
-	static void Press (string button)
-	{
-		Game.Set (button, 1);
-		Game.Frames (1);
-		Game.Set (button, 0);
-	}
-
 	static RangedWeapon Weapon (GameObject player, int index)
 	{
 		return player.GetComponentInChildren<WeaponLoader> ().getWeaponObjects () [index].GetComponent<RangedWeapon> ();
@@ -54,7 +47,7 @@ public class RuleTests
 		near.position = new Vector3 (-4, 1, 8);
 		far.position = new Vector3 (4, 1, 28);
 		Game.Frames (30);
-		Press ("Fire11");
+		Game.Press ("Fire11");
 		Game.Frames (10);
 		Assert.True (near.GetComponent<Alertable> ().alerted);
 		Assert.False (far.GetComponent<Alertable> ().alerted);
@@ -81,12 +74,12 @@ public class RuleTests
 
 		RangedWeapon strike = Weapon (player, 3);
 		for (int i = 0; i < 3; i++) {
-			Press ("NextWeapon1");
+			Game.Press ("NextWeapon1");
 			Game.Frames (10);
 		}
 		Game.Frames (30);
 		Vector3 aimed = player.GetComponent<PlayerAim> ().GetTargetPoint ();
-		Press ("Fire11");
+		Game.Press ("Fire11");
 		Transform bolt = Game.Find ("Strike Bolt(Clone)").transform;
 		Assert.Equal (aimed + new Vector3 (0, 30, 0), bolt.position);
 		Assert.Equal (Vector3.down, bolt.forward);
@@ -94,7 +87,7 @@ public class RuleTests
 
 		strike.sourceType = RangedWeapon.FirePositionType.Sky;
 		Game.Frames (60);
-		Press ("Fire11");
+		Game.Press ("Fire11");
 		Vector3 sky = strike.GetFirePosition ();
 		Assert.Equal (strike.SkyHeight, sky.y);
 		Assert.InRange (sky.x, -strike.SkyRange, strike.SkyRange);
@@ -105,7 +98,7 @@ public class RuleTests
 	{
 		Game.Load ("gridWorldScene");
 		Game.Frames (30);
-		Press ("NextWeapon1");
+		Game.Press ("NextWeapon1");
 		Game.Set ("Fire11", 1);
 		Game.Frames (20);
 		Assert.Null (Game.Find ("Beam(Clone)"));

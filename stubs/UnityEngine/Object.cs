@@ -164,7 +164,6 @@ namespace UnityEngine
 		public GameObject gameObject { get { return gameObject_; } }
 		public Transform transform { get { return gameObject_.transform; } }
 		public override string name { get { return gameObject_.name; } set { gameObject_.name = value; } }
-		public string tag { get { return gameObject_.tag; } set { gameObject_.tag = value; } }
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody> (); } }
 		public Collider collider { get { return GetComponent<Collider> (); } }
 		public Renderer renderer { get { return GetComponent<Renderer> (); } }

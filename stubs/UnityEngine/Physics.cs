@@ -118,8 +118,6 @@ namespace UnityEngine
 		public float distance;
 		public Collider collider;
 
-		public Transform transform { get { return collider.transform; } }
-
 		// The collider's own rigidbody or its nearest parent's.
 		public Rigidbody rigidbody {
 			get {
@@ -233,11 +231,6 @@ namespace UnityEngine
 		{
 			int i = Array.IndexOf (names, name);
 			return i <= 0 ? i : i + 7;
-		}
-
-		public static string LayerToName (int layer)
-		{
-			return layer == 0 ? names [0] : layer >= 8 && layer < names.Length + 7 ? names [layer - 7] : "";
 		}
 	}
 
