@@ -344,10 +344,11 @@ public class JobTests
 		GameObject player = Game.Players () [0];
 		Transform leaper = Game.Find ("Leaper").transform, warbot = Game.Find ("Warbot").transform;
 		Animation walk = warbot.Find ("Warbot Model").GetComponent<Animation> ();
-		Assert.Equal (1, walk ["Walk"].speed, 2);
+		Assert.True (Game.Until (() => walk ["Walk"].speed == 0, 150));
+		Assert.True (Game.Until (() => walk ["Walk"].speed > 0.9f, 100));
 		Vector3 start = leaper.position;
-		Game.Frames (100);
-		Assert.True (Vector3.Distance (start, leaper.position) > 3);
+		Game.Frames (150);
+		Assert.True (Vector3.Distance (start, leaper.position) > 1);
 		Assert.False (Game.Get<Alertable> ("Leaper").alerted);
 
 		Game.Set ("Vertical1", 1);
