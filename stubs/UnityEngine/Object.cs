@@ -64,8 +64,6 @@ namespace UnityEngine
 			Engine.objects.Add (this);
 		}
 
-		public bool activeSelf { get { return activeSelf_; } }
-
 		public bool activeInHierarchy {
 			get { return activeSelf_ && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
 		}
