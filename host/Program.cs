@@ -11,8 +11,6 @@ public static class Program
 {
 	public static void Main ()
 	{
-		CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
-		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 		Run (Console.In);
 	}
 

@@ -27,21 +27,26 @@ namespace UnityEngine
 		// A fresh start: no objects, time at zero, no input, the random numbers seeded.
 		public static void Reset (int seed)
 		{
-			foreach (GameObject g in objects.ToArray ()) {
-				Kill (g);
-			}
-			objects.Clear ();
+			ClearScene ();
 			doomed.Clear ();
 			levels.Clear ();
 			input.Clear ();
 			drawn.Clear ();
-			touching.Clear ();
 			pendingLevel = null;
-			hovered = null;
 			quitRequested = false;
 			Application.loadedLevelName = null;
 			Time.time = 0;
 			Random.generator = new System.Random (seed);
+		}
+
+		static void ClearScene ()
+		{
+			foreach (GameObject g in objects.ToArray ()) {
+				Kill (g);
+			}
+			objects.Clear ();
+			touching.Clear ();
+			hovered = null;
 		}
 
 		public static void RegisterLevel (string name, Action build)
@@ -70,12 +75,7 @@ namespace UnityEngine
 
 		internal static void Load (string name)
 		{
-			foreach (GameObject g in objects.ToArray ()) {
-				Kill (g);
-			}
-			objects.Clear ();
-			touching.Clear ();
-			hovered = null;
+			ClearScene ();
 			loading = true;
 			levels [name] ();
 			loading = false;
@@ -135,26 +135,15 @@ namespace UnityEngine
 		// Start, once, for each live component that has been awoken and has not started.
 		static void RunStarts ()
 		{
-			foreach (GameObject g in Live ()) {
-				Wake (g);
-			}
-			List<Component> waiting = new List<Component> ();
-			foreach (GameObject g in Live ()) {
-				waiting.AddRange (g.components.FindAll (c => c.awoken && !c.started && c.live));
-			}
-			foreach (Component c in waiting) {
+			foreach (Component c in LiveComponents<Component> ().FindAll (c => c.awoken && !c.started)) {
 				c.started = true;
 				Send (c, "Start");
 			}
 		}
 
-		static List<Component> Scripts ()
+		static List<MonoBehaviour> Scripts ()
 		{
-			List<Component> list = new List<Component> ();
-			foreach (GameObject g in Live ()) {
-				list.AddRange (g.components.FindAll (c => c is MonoBehaviour && c.started && c.live));
-			}
-			return list;
+			return LiveComponents<MonoBehaviour> ().FindAll (c => c.started);
 		}
 
 		static List<T> LiveComponents<T> () where T : Component
