@@ -17,7 +17,6 @@ namespace UnityEngine
 		static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo> ();
 		static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)> ();
 		internal static string pendingLevel;
-		static bool loading;
 		static GameObject hovered;
 
 		// What OnGUI drew in the last frame, in order.
@@ -76,9 +75,7 @@ namespace UnityEngine
 		internal static void Load (string name)
 		{
 			ClearScene ();
-			loading = true;
 			levels [name] ();
-			loading = false;
 			Application.loadedLevelName = name;
 			foreach (GameObject g in objects.ToArray ()) {
 				if (g.transform.parent == null) {
@@ -90,7 +87,7 @@ namespace UnityEngine
 		// Awake for each component of the active part of a hierarchy that has not had it yet.
 		internal static void Wake (GameObject g)
 		{
-			if (loading || !g.inScene || !g.activeInHierarchy) {
+			if (!g.inScene || !g.activeInHierarchy) {
 				return;
 			}
 			foreach (Component c in g.components.ToArray ()) {
