@@ -228,7 +228,7 @@ namespace UnityEngine
 		static void SendAll (GameObject g, string message, object arg = null)
 		{
 			foreach (Component c in g.components.ToArray ()) {
-				if (c is MonoBehaviour && c.awoken && !c.destroyed) {
+				if (c.awoken && !c.destroyed) {
 					Send (c, message, arg);
 				}
 			}

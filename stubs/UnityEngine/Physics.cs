@@ -25,7 +25,11 @@ namespace UnityEngine
 
 		internal bool Overlaps (Collider other)
 		{
-			Bounds a = bounds, b = other.bounds;
+			return Overlap (bounds, other.bounds);
+		}
+
+		internal static bool Overlap (Bounds a, Bounds b)
+		{
 			return a.min.x < b.max.x && b.min.x < a.max.x && a.min.y < b.max.y && b.min.y < a.max.y
 				&& a.min.z < b.max.z && b.min.z < a.max.z;
 		}
@@ -48,11 +52,11 @@ namespace UnityEngine
 			float half = size.y / 2, oldBottom = from.y - half, newBottom = to.y - half;
 			float top = float.NegativeInfinity;
 			if (motion.y <= 0) {
-				Bounds feet = new Bounds (new Vector3 (to.x, 0, to.z), size);
 				foreach (Collider c in Engine.Colliders ()) {
 					Bounds b = c.bounds;
-					if (c != this && !c.isTrigger && b.max.y <= oldBottom + 1e-3f && b.max.y >= newBottom
-						&& feet.min.x < b.max.x && b.min.x < feet.max.x && feet.min.z < b.max.z && b.min.z < feet.max.z) {
+					// The footprint at the new place, taken at the other box's height.
+					Bounds feet = new Bounds (new Vector3 (to.x, b.center.y, to.z), new Vector3 (size.x, b.size.y, size.z));
+					if (c != this && !c.isTrigger && b.max.y <= oldBottom + 1e-3f && b.max.y >= newBottom && Overlap (feet, b)) {
 						top = Mathf.Max (top, b.max.y);
 					}
 				}
