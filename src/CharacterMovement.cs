@@ -50,7 +50,7 @@ public class CharacterMovement : MonoBehaviour
 				if (controller.isGrounded) {
 						if (canControl && inputJump) {
 								velocity.y = movement.jumpSpeed;
-								playerAnimation.setJumpAnimation (velocity);
+								playerAnimation.setJumpAnimation (direction.normalized);
 						} else {
 								playerAnimation.setMovementAnimation (velocity, sprinting);
 						}

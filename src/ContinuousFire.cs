@@ -68,15 +68,14 @@ public class ContinuousFire : MonoBehaviour {
 		// For a moving shot the ray reaches one unit past the current end point, so the front is
 		// tested a little ahead of where it is drawn.
 		float distRay = instant? instantDist:(Vector3.Magnitude(endPosition - transform.position) + 1.0f);
-		// In instant mode the miss branch pushes the end point a full instantDist per frame, so
-		// the drawn line keeps growing while nothing is hit.
+		// On a miss an instant line runs instantDist from the start, and a moving shot goes on by speed.
 		float distTravel = instant? instantDist: speed * Time.smoothDeltaTime;
 
 		if (Physics.Raycast(transform.position, transform.forward, out hitInfo, distRay)) {
 			endPosition = hitInfo.point;
 			Collide(hitInfo);
 		} else {
-			endPosition = endPosition + transform.forward * distTravel;
+			endPosition = (instant? transform.position:endPosition) + transform.forward * distTravel;
 
 			// On a miss the reflected beam is hidden and reset, so it does not keep drawing from
 			// an old bounce point.

@@ -35,8 +35,8 @@ public class EnemyCommand : MonoBehaviour
 		void Start ()
 		{
 				enemyArray = GameObject.Find (enemiesString).GetComponentsInChildren<NPCEnemyAI> ();
-				// GetComponentsInChildren includes the parent's own Transform, so index 0 is the
-				// "Search Locations" container itself.
+				// GetComponentsInChildren includes the parent's own Transform at index 0, so the
+				// search points start at index 1.
 				searchPoints = GameObject.Find (searchPointsString).GetComponentsInChildren<Transform> ();
 				pointSearched = new bool[searchPoints.Length];
 				currentSearchSize = new int[searchPoints.Length];
@@ -76,11 +76,11 @@ public class EnemyCommand : MonoBehaviour
 		 */
 		public int RequestSearchPoint ()
 		{
-				// If every point is full, index 0 is still returned and its count keeps rising
+				// If every point is full, index 1 is still returned and its count keeps rising
 				// past maxSearchPartySize.
-				int bestIndex = 0;
+				int bestIndex = 1;
 				float bestDist = Mathf.Infinity;
-				for (int i = 0; i < searchPoints.Length; i++) {
+				for (int i = 1; i < searchPoints.Length; i++) {
 						if (currentSearchSize [i] < maxSearchPartySize) {
 								// Distance is measured from the command object, not from the unit
 								// asking, so every requester gets the same nearest point.

@@ -18,10 +18,6 @@ public class Hangar : MonoBehaviour
 		public int maxCreatedShips = 2;
 		public float spawnTime = 60;
 
-		/// <summary>
-		/// Created ships are only counted, so ships that are destroyed are not replaced once
-		/// maxCreatedShips is reached.
-		/// </summary>
 		private float numCreated = 0;
 		private float currentBuildTime = 0;
 		private Transform[] createdShips;
@@ -46,8 +42,11 @@ public class Hangar : MonoBehaviour
 
 				// The timer keeps running and resets only after a spawn, so the first ship appears
 				// after spawnTime.
-				if (numCreated < maxCreatedShips && currentBuildTime > spawnTime) {
+				// A slot whose ship was shot down reads as empty, so the ship is replaced.
+				int slot = System.Array.FindIndex (createdShips, ship => !ship);
+				if (slot >= 0 && currentBuildTime > spawnTime) {
 						Transform dropShip = (Transform)Instantiate (shipToSpawn, spawnPosition.position, Quaternion.identity);
+						createdShips [slot] = dropShip;
 						numCreated++;
 						dropShip.GetComponent<SkyPatrol> ().patrolSpeed = alertSpeed;
 						currentBuildTime = 0;

@@ -69,8 +69,7 @@ public class HudManager : MonoBehaviour
 						// guarded and needs pStam set.
 						health.SetPercentFill (pHP.GetHp () / pHP.maxHp);
 				}
-				// Mana always shows as full.
-				mana.SetPercentFill (1f);
+				mana.SetPercentFill ((float)pMana.GetMP () / pMana.maxMP);
 				stamina.SetPercentFill (pStam.GetStamina () / pStam.maxStamina);
 		}
 

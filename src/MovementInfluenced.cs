@@ -24,7 +24,7 @@ public class MovementInfluenced : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		currentX += Vector3.Dot(transform.right, movement.velocity) * growRate * Time.deltaTime;
+		currentX -= Vector3.Dot(transform.right, movement.velocity) * growRate * Time.deltaTime;
 
 		// When the decay step would overshoot zero, the offset snaps to zero instead of changing
 		// sign.

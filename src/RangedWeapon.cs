@@ -176,9 +176,6 @@ public class RangedWeapon : PlayerWeapon {
 	//and causes noise and alerts nearby monsters
 	public void Shoot() {
 		Transform objectShot = null;
-		// Noise uses firePoint from before this shot's update, so for Above and Sky it is centred
-		// on the previous shot's point.
-		CreateNoise();
 
 		if (sourceType == FirePositionType.Point) {
 
@@ -202,7 +199,7 @@ public class RangedWeapon : PlayerWeapon {
 			                                                         firePoint,
 			                                                         currentFireAngle*Quaternion.Euler(UnityEngine.Random.Range(-coneSpreadY,coneSpreadY),UnityEngine.Random.Range(-coneSpreadX,coneSpreadX),0));
 		}
-
+		CreateNoise();
 
 
 		// Only the newest readjusting bullet is steered; older ones keep their course.

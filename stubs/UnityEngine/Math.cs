@@ -24,6 +24,7 @@ namespace UnityEngine
 		public static Vector3 forward { get { return new Vector3 (0, 0, 1); } }
 
 		public float magnitude { get { return (float)Math.Sqrt (x * x + y * y + z * z); } }
+		public Vector3 normalized { get { return Normalize (this); } }
 
 		public void Normalize ()
 		{
