@@ -323,6 +323,7 @@ public static class Levels
 			Gun ("Beam Gun", Beam (), RangedWeapon.FirePositionType.Point, 5, 0.5f, 1),
 			Gun ("Homing Launcher", Shot ("Homing Rocket", 15, 20, true), RangedWeapon.FirePositionType.Point, 4, 0.8f, 1),
 			Gun ("Strike", Strike (), RangedWeapon.FirePositionType.Above, 2, 1, 1),
+			Gun ("Meteor Shower", Shot ("Meteor", 40, 20, false), RangedWeapon.FirePositionType.Sky, 6, 0.5f, 3),
 			Blade ()
 		};
 		loader.weaponPrefabs [0].GetComponent<RangedWeapon> ().bulletDelay = 0.05f;
@@ -422,6 +423,8 @@ public static class Levels
 		weapon.trail.enabled = false;
 		GameObject model = Obj ("Blade Model", blade, 0, 0, 0);
 		Paint (model, Color.white);
+		// Saved hidden, as the guns hide themselves in Awake.
+		model.SetActive (false);
 		weapon.graphic = model;
 		return weapon;
 	}

@@ -103,7 +103,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void HudBarsFollowHealthAndStamina ()
+	public void HudBarsFollowHealthManaAndStamina ()
 	{
 		Game.Load ("gridWorldScene", 2);
 		Assert.Equal (2 * 7, Engine.drawn.Count);
@@ -113,11 +113,13 @@ public class JobTests
 		Func<HudBar, float> fill = bar => Engine.drawn.Last (d => d.rect.y == bar.y).rect.width / bar.width;
 		Assert.Equal (1, fill (hud.health), 3);
 		player.GetComponent<PlayerHealth> ().ChangeHP (-50);
+		player.GetComponent<PlayerMana> ().ChangeMP (-20);
 		Game.Set ("Vertical1", 1);
 		Game.Set ("Sprint1", 1);
 		Game.Frames (25);
 		Assert.Equal (player.GetComponent<PlayerHealth> ().GetHp () / 100, fill (hud.health), 3);
 		Assert.True (fill (hud.health) < 0.52f);
+		Assert.Equal (0.6f, fill (hud.mana), 3);
 		Assert.Equal (player.GetComponent<PlayerStamina> ().GetStamina () / 100, fill (hud.stamina), 2);
 		Assert.True (fill (hud.stamina) < 0.9f);
 	}
@@ -148,6 +150,7 @@ public class JobTests
 		Assert.Equal (x + 0.7f, player.transform.position.x, 3);
 		Assert.False (player.GetComponent<PlayerStamina> ().CanSprint ());
 
+		Game.Set ("Vertical1", 0.3f);
 		Game.Set ("Jump1", 1);
 		Game.Frames (2);
 		Game.Set ("Jump1", 0);
@@ -158,7 +161,7 @@ public class JobTests
 
 		Game.Set ("Horizontal1", 1);
 		Game.Frames (20);
-		Assert.NotEqual (0, player.transform.Find ("WeaponHolder").localPosition.x);
+		Assert.True (player.transform.Find ("WeaponHolder").localPosition.x < -0.05f);
 	}
 
 	[Fact]
@@ -194,25 +197,27 @@ public class JobTests
 		GameObject player = Game.Players () [0];
 		PlayerWeapon[] weapons = player.GetComponentInChildren<WeaponLoader> ().getWeaponObjects ();
 		Assert.Equal ("hand_L", weapons [0].transform.parent.name);
-		Assert.Equal ("hand_R", weapons [4].transform.parent.name);
+		Assert.Equal ("hand_R", weapons [5].transform.parent.name);
+		Assert.Null (Game.Find ("Blade Model"));
 		Game.Frames (30);
 		Game.Press ("Fire11");
 		Assert.Single (Engine.Live (), g => g.name == "Bullet(Clone)");
 		Game.Frames (10);
 		Assert.Equal (3, Engine.Live ().Count (g => g.name == "Bullet(Clone)"));
 
-		for (int i = 1; i <= 4; i++) {
+		for (int i = 1; i <= 5; i++) {
 			Game.Press ("NextWeapon1");
 			Game.Frames (10);
 			Assert.Equal (i, player.GetComponent<FireProjectile> ().selectedWeapon);
 		}
 		Assert.Null (Game.Find ("Rifle Model"));
+		Assert.NotNull (Game.Find ("Blade Model"));
 		Game.Frames (30);
 		Game.Press ("Fire11");
 		Assert.True (player.transform.Find ("PlayerCharacter2").GetComponent<Animation> ().IsPlaying ("attackForwards"));
-		Assert.True (weapons [4].GetComponent<TrailRenderer> ().enabled);
+		Assert.True (weapons [5].GetComponent<TrailRenderer> ().enabled);
 		GameObject crate = Engine.Live ().First (g => g.name == "Crate");
-		crate.transform.position = weapons [4].transform.position + Vector3.forward;
+		crate.transform.position = weapons [5].transform.position + Vector3.forward;
 		Game.Frames (1);
 		Assert.False (crate);
 	}
@@ -241,6 +246,12 @@ public class JobTests
 		Assert.Equal (crate.transform.position.z - 0.75f, line.points [1].z, 0.15f);
 		Assert.Equal (20 - 50 * 0.2f, crate.GetComponent<Destructable> ().GetHP (), 1);
 		Assert.Contains (Engine.Live (), g => g.name == "Beam(Clone)(Clone)" && g.GetComponent<LineRenderer> ().enabled);
+		Transform miss = (Transform)UnityEngine.Object.Instantiate (weapons [1].GetComponent<RangedWeapon> ().bulletObject, new Vector3 (0, 50, 0), Quaternion.Euler (-60, 0, 0));
+		Game.Frames (3);
+		miss.rotation = Quaternion.Euler (-60, 6, 0);
+		Game.Frames (1);
+		Vector3[] ends = miss.GetComponent<LineRenderer> ().points;
+		Assert.Equal (miss.position + miss.forward * 100, ends [1]);
 
 		Transform rocket = (Transform)UnityEngine.Object.Instantiate (weapons [2].GetComponent<RangedWeapon> ().bulletObject, new Vector3 (0, 1, 20), Quaternion.Euler (0, 30, 0));
 		Game.Frames (10);
@@ -391,6 +402,12 @@ public class JobTests
 		ship.GetComponent<Destructable> ().ChangeHP (-40);
 		Game.Frames (1);
 		Assert.False (doors.enabled);
+		Func<int> ships = () => Engine.Live ().Count (g => g.name == "Dropship(Clone)");
+		Assert.Equal (2, ships ());
+		ship.GetComponent<Destructable> ().ChangeHP (-100);
+		Game.Frames (1);
+		Assert.Equal (1, ships ());
+		Assert.True (Game.Until (() => ships () == 2, 200));
 
 		Transform spawner = Game.Find ("Spawner").transform;
 		Assert.True (Game.Until (() => Engine.Live ().Any (g => g.name == "Crate(Clone)"), 300));

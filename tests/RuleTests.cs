@@ -34,7 +34,7 @@ public class RuleTests
 	}
 
 	[Fact]
-	public void ShotNoiseAlertsNearGuardsOnly ()
+	public void ShotNoiseAlertsGuardsNearThatShotOnly ()
 	{
 		Game.Load ("gridWorldScene");
 		foreach (NPCVision vision in Game.Find ("Enemies").GetComponentsInChildren<NPCVision> ()) {
@@ -44,11 +44,16 @@ public class RuleTests
 		Transform near = Game.Find ("Guard").transform, far = Game.Find ("Warbot").transform;
 		near.GetComponent<NPCPatrol> ().enabled = false;
 		far.GetComponent<NPCPatrol> ().enabled = false;
-		near.position = new Vector3 (-4, 1, 8);
-		far.position = new Vector3 (4, 1, 28);
 		Game.Frames (30);
+		Game.Press ("NextWeapon1");
+		Game.Frames (30);
+		player.transform.position = new Vector3 (-10, 1.2f, 37);
+		player.transform.rotation = Quaternion.Euler (0, -90, 0);
+		near.position = new Vector3 (-10, 1, 32);
+		far.position = new Vector3 (4, 1, 8);
+		Game.Frames (2);
 		Game.Press ("Fire11");
-		Game.Frames (10);
+		Game.Frames (2);
 		Assert.True (near.GetComponent<Alertable> ().alerted);
 		Assert.False (far.GetComponent<Alertable> ().alerted);
 	}
@@ -85,12 +90,24 @@ public class RuleTests
 		Assert.Equal (Vector3.down, bolt.forward);
 		Assert.True (Game.Until (() => Game.Find ("Explosion(Clone)") != null, 30));
 
-		strike.sourceType = RangedWeapon.FirePositionType.Sky;
-		Game.Frames (60);
+		RangedWeapon meteors = Weapon (player, 4);
+		Game.Press ("NextWeapon1");
+		Game.Frames (30);
 		Game.Press ("Fire11");
-		Vector3 sky = strike.GetFirePosition ();
-		Assert.Equal (strike.SkyHeight, sky.y);
-		Assert.InRange (sky.x, -strike.SkyRange, strike.SkyRange);
+		Vector3 sky = meteors.GetFirePosition ();
+		Assert.Equal (3, Engine.Live ().Count (g => g.name == "Meteor(Clone)" && g.transform.position.y > 45));
+		Assert.Equal (meteors.SkyHeight, sky.y);
+		Assert.InRange (sky.x, -meteors.SkyRange, meteors.SkyRange);
+	}
+
+	[Fact]
+	public void SearchPointsAreTheContainersChildrenEvenWhenAllAreFull ()
+	{
+		Game.Load ("gridWorldScene");
+		EnemyCommand command = Game.Get<EnemyCommand> ("EnemyCommand");
+		string[] searched = Enumerable.Range (0, 7).Select (i => command.GetSearchPoint (command.RequestSearchPoint ()).name).ToArray ();
+		Assert.DoesNotContain ("Search Locations", searched);
+		Assert.Equal (3, searched.Count (n => n == "Search East"));
 	}
 
 	[Fact]
