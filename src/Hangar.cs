@@ -18,7 +18,6 @@ public class Hangar : MonoBehaviour
 		public int maxCreatedShips = 2;
 		public float spawnTime = 60;
 
-		private float numCreated = 0;
 		private float currentBuildTime = 0;
 		private Transform[] createdShips;
 
@@ -40,14 +39,13 @@ public class Hangar : MonoBehaviour
 		{
 				currentBuildTime += Time.smoothDeltaTime;
 
-				// The timer keeps running and resets only after a spawn, so the first ship appears
-				// after spawnTime.
 				// A slot whose ship was shot down reads as empty, so the ship is replaced.
 				int slot = System.Array.FindIndex (createdShips, ship => !ship);
+				// The timer keeps running and resets only after a spawn, so the first ship appears
+				// after spawnTime.
 				if (slot >= 0 && currentBuildTime > spawnTime) {
 						Transform dropShip = (Transform)Instantiate (shipToSpawn, spawnPosition.position, Quaternion.identity);
 						createdShips [slot] = dropShip;
-						numCreated++;
 						dropShip.GetComponent<SkyPatrol> ().patrolSpeed = alertSpeed;
 						currentBuildTime = 0;
 				}
