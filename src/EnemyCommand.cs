@@ -64,8 +64,7 @@ public class EnemyCommand : MonoBehaviour
 		public void NotifySearched (int ptIndex)
 		{
 				pointSearched [ptIndex] = true;
-				// A searched point also has its party count cleared, so it can be handed out
-				// again.
+				// A searched point also has its party count cleared; it is not handed out again.
 				currentSearchSize [ptIndex] = 0;
 		}
 
@@ -76,12 +75,12 @@ public class EnemyCommand : MonoBehaviour
 		 */
 		public int RequestSearchPoint ()
 		{
-				// If every point is full, index 1 is still returned and its count keeps rising
-				// past maxSearchPartySize.
+				// If every point is full or searched, index 1 is still returned and its count keeps
+				// rising past maxSearchPartySize.
 				int bestIndex = 1;
 				float bestDist = Mathf.Infinity;
 				for (int i = 1; i < searchPoints.Length; i++) {
-						if (currentSearchSize [i] < maxSearchPartySize) {
+						if (!pointSearched [i] && currentSearchSize [i] < maxSearchPartySize) {
 								// Distance is measured from the command object, not from the unit
 								// asking, so every requester gets the same nearest point.
 								float dist = Vector3.Distance (searchPoints [i].position, this.transform.position);

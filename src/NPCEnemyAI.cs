@@ -14,11 +14,11 @@ public class NPCEnemyAI : MonoBehaviour {
 	public string enemyCommandString = "EnemyCommand";
 	
 	/// <summary>
-	/// The alarm list is static, so the first guard to start fills it for every guard. Alarms
-	/// created later are never picked up.
+	/// Each guard finds the alarms of its own scene when it starts. Alarms created later are never
+	/// picked up.
 	/// </summary>
-	static bool alarmsFound = false;
-	static Alarm[] alarms;
+	bool alarmsFound = false;
+	Alarm[] alarms;
 	public float alarmActivateDist = 3;
 	public float searchActivateDist = 3;
 	
@@ -148,8 +148,9 @@ public class NPCEnemyAI : MonoBehaviour {
 							if(Vector3.Distance(transform.position, searchPoint.position) < searchActivateDist)
 							{
 								enemyCommand.NotifySearched(searchPointIndex);
-								// Reaching the assigned search point reports it searched and
-								// returns the guard to patrol.
+								// Reaching the assigned search point reports it searched, lets it go
+								// and returns the guard to patrol.
+								searchPoint = null;
 								alert.alerted = false;
 								patrol.enabled = true;
 							}

@@ -13,7 +13,6 @@ static class Game
 	{
 		Engine.Reset (1);
 		// The game's static state starts anew, as it does in a new process.
-		typeof(NPCEnemyAI).GetField ("alarmsFound", BindingFlags.NonPublic | BindingFlags.Static).SetValue (null, false);
 		typeof(NPCEnemyAI).GetField ("lastGetAlarmTime", BindingFlags.NonPublic | BindingFlags.Static).SetValue (null, 0f);
 		GlobalVariables.playerNum = players;
 		Levels.Register ();

@@ -352,6 +352,9 @@ public class JobTests
 	public void GuardsPatrolSpotRaiseTheAlarmAttackSearchAndPatrolAgain ()
 	{
 		Game.Load ("gridWorldScene");
+		// The level restarts: the guards find the alarms of the new scene.
+		Application.LoadLevel ("gridWorldScene");
+		Game.Frames (2);
 		GameObject player = Game.Players () [0];
 		Transform leaper = Game.Find ("Leaper").transform, warbot = Game.Find ("Warbot").transform;
 		Animation walk = warbot.Find ("Warbot Model").GetComponent<Animation> ();

@@ -111,6 +111,20 @@ public class RuleTests
 	}
 
 	[Fact]
+	public void AGuardSearchesANewPointEachTimeAndNoPointTwice ()
+	{
+		Game.Load ("gridWorldScene");
+		Game.Players () [0].GetComponent<PlayerHealth> ().ChangeHP (-1000);
+		Game.Get<EnemyCommand> ("EnemyCommand").alerted = true;
+		Alertable leaper = Game.Get<Alertable> ("Leaper");
+		foreach (string point in new string[] { "Search West", "Search East" }) {
+			leaper.Alert (10000);
+			Assert.True (Game.Until (() => !leaper.alerted, 1000));
+			Assert.True (Vector3.Distance (leaper.transform.position, Game.Find (point).transform.position) < 3);
+		}
+	}
+
+	[Fact]
 	public void SwitchingWeaponsDelaysTheNextShot ()
 	{
 		Game.Load ("gridWorldScene");
