@@ -70,7 +70,7 @@ public class SkyPatrol : MonoBehaviour {
 			
 			} else {
 				//close enough horizontally, so only move straight up or down
-				transform.forward = Vector3.Slerp(transform.forward, direction/magt, Time.smoothDeltaTime*rotationSpeed);
+				if (magt > 0) transform.forward = Vector3.Slerp(transform.forward, direction/magt, Time.smoothDeltaTime*rotationSpeed);
 				// Until it is within stoppingDistance it keeps going up or down at full patrol
 				// speed.
 				Vector3 verticalDirection = currentDestination.y - transform.position.y > 0 ? Vector3.up : Vector3.down;
