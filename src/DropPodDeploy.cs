@@ -46,9 +46,10 @@ public class DropPodDeploy : MonoBehaviour
 						foreach (Transform t in newObjects) {
 								Instantiate (t, dropPod.position, rot);
 						}
+						newObjects = null;
 				}
-				// Destroying the pod right away means the soldiers are released only once, on the
-				// first collision.
+				// The pod is gone only at the end of the frame, so the emptied list lets the
+				// soldiers out only once, on the first collision.
 				Destroy (dropPod.gameObject);
 		}
 

@@ -65,12 +65,11 @@ public class HudManager : MonoBehaviour
 		void Update ()
 		{
 				if (pHP) {
-						// Health is skipped until SetPlayer has run, but stamina below is not
-						// guarded and needs pStam set.
+						// The bars are skipped until SetPlayer has run.
 						health.SetPercentFill (pHP.GetHp () / pHP.maxHp);
+						mana.SetPercentFill ((float)pMana.GetMP () / pMana.maxMP);
+						stamina.SetPercentFill (pStam.GetStamina () / pStam.maxStamina);
 				}
-				mana.SetPercentFill ((float)pMana.GetMP () / pMana.maxMP);
-				stamina.SetPercentFill (pStam.GetStamina () / pStam.maxStamina);
 		}
 
 		/*

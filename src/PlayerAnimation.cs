@@ -91,6 +91,11 @@ public class PlayerAnimation : MonoBehaviour {
 			animationPlayer[runAnimation].speed = 0;
 			animationPlayer[sprintAnimation].speed = 0;
 			
+			// The walk clip takes over from a run or sprint at the same priority.
+			if(animationPlayer.IsPlaying(runAnimation) || animationPlayer.IsPlaying(sprintAnimation))
+			{
+				currentPriority = 0;
+			}
 			play (walkAnimation, false, MOVE_PRIORITY);
 			return;
 		}
@@ -197,7 +202,7 @@ public class PlayerAnimation : MonoBehaviour {
 			currentPriority = 0;
 		}
 
-		play (anim, false, MOVE_PRIORITY);
+		play (anim, animationPlayer[anim].speed < 0, MOVE_PRIORITY);
 		// Scaling after play() keeps the sign set for reverse playback.
 		animationPlayer[anim].speed = animationPlayer[anim].speed * speedRatio;
 	}

@@ -28,8 +28,8 @@ public class PlayerInteract : MonoBehaviour {
 		{
 			if(aim.HasTarget() && aim.GetDistance() < interactDist)
 			{
-				// Aiming at a different object restarts the interaction without calling
-				// stopInteracting on the old one.
+				// Aiming at a different object stops the interaction with the old one and
+				// starts it anew.
 				if(interactable && interactObject == aim.GetTargetObject())
 				{
 					timeInteracted += Time.smoothDeltaTime;
@@ -45,6 +45,10 @@ public class PlayerInteract : MonoBehaviour {
 				}
 				else
 				{
+					if(interactable && timeInteracted > 0)
+					{
+						interactable.stopInteracting();
+					}
 					interactObject = aim.GetTargetObject();
 					if(interactObject)
 					{
