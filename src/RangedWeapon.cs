@@ -25,7 +25,7 @@ public class RangedWeapon : PlayerWeapon {
 	/// <summary>
 	/// Alert strength at the shot's origin; it falls linearly to zero at shotNoiseRadius.
 	/// </summary>
-	private float __soundAlertPower = 150;
+	private float soundAlertPower = 150;
 
 	//The distance of the fire point above the user for FirePositionType.Above
 	public float aboveDistance = 50;
@@ -223,7 +223,7 @@ public class RangedWeapon : PlayerWeapon {
 			if (alertable) {
 				// Distance is measured from the weapon, not the fire point, e.g. radius 30 and
 				// distance 15 gives 75 of 150; it can go below zero.
-				alertable.Alert(__soundAlertPower*(shotNoiseRadius - (Vector3.Magnitude(alertable.transform.position - transform.position)))/shotNoiseRadius);
+				alertable.Alert(soundAlertPower*(shotNoiseRadius - (Vector3.Magnitude(alertable.transform.position - transform.position)))/shotNoiseRadius);
 			}
 		}
 	}
