@@ -59,7 +59,7 @@ public class FireProjectile : MonoBehaviour
 		 * 		Upon request, Fires the weapon if it can fire, has waited the correct amount of time,
 		 * 		and rotates it towards the target
 		 */
-		public void fileProjectile ()
+		public void fireProjectile ()
 		{
 				// After each switch the weapon waits activeSwitchTime, 0.5 s by default, before it
 				// can fire.

@@ -84,7 +84,7 @@ public class PlayerInput : MonoBehaviour {
 			}
 			if(Input.GetAxis ("Fire1" + playerId) != 0)
 			{
-				fire.fileProjectile ();
+				fire.fireProjectile ();
 			}
 		}
 	}
