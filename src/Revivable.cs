@@ -26,7 +26,7 @@ public class Revivable : Interactable {
 		animationController.setReviveAnimation();
 	}
 
-	public override void whileInteracting (float delatTime) {
+	public override void whileInteracting (float deltaTime) {
 	}
 
 	public override void stopInteracting () {
