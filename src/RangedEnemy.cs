@@ -44,10 +44,8 @@ public class RangedEnemy : NPCEnemyAttack {
 
 		if (target) {
 			transform.forward = Vector3.Normalize(target.position - transform.position);
-			// This copies the fire position unchanged; the aim goes one unit above the target's
-			// origin.
-			Vector3 firePos2d = new Vector3(firePosition.position.x, firePosition.position.y, firePosition.position.z);
-			Vector3 bulletForward = Vector3.Normalize(target.position+Vector3.up - firePos2d);
+			// The aim goes one unit above the target's origin.
+			Vector3 bulletForward = Vector3.Normalize(target.position+Vector3.up - firePosition.position);
 			if (currentReload < 0) {
 				// The ray ignores enemies and enemy bullets, so the first hit decides if the line
 				// of fire reaches a player.
